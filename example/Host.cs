@@ -51,7 +51,8 @@ public static class Host
             }
             else if (word == "enter" || word == "exit" || word == "touch" || word == "leave")
             {
-                var x = i + 1 < words.Length ? GameObject.Find(words[++i]) : null;
+                var name = i + 1 < words.Length ? words[++i] : "";
+                var x = GameObject.Find(name);
                 var y = i + 1 < words.Length ? GameObject.Find(words[i + 1]) : null;
                 var who = y == null ? GameObject.Find("Player") : y;
                 if (y != null)
@@ -60,7 +61,7 @@ public static class Host
                 }
                 if (x == null || who == null)
                 {
-                    said.Add("no such object in the scene: " + words[Math.Min(i, words.Length - 1)]);
+                    said.Add("no such object in the scene: " + (x == null ? name : "Player"));
                 }
                 else if (word == "enter" || word == "exit")
                 {
