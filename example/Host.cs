@@ -29,7 +29,6 @@ public static class Host
     public static List<string> Start()
     {
         Engine.Reset();
-        shown.Clear();
         SceneManager.buildList = new List<string> { "MainMenu", "Level1", "Level2" };
         Engine.buildScene = Build;
         SceneManager.LoadScene(0);
@@ -128,6 +127,7 @@ public static class Host
     // The scenes, made in code with just the objects that hold the scripts.
     static void Build(string scene)
     {
+        shown.Clear();
         if (scene == "MainMenu")
         {
             Make("Menu", 0, 0).AddComponent<MainMenuBehaviour>();

@@ -229,17 +229,18 @@ namespace UnityEngine
 
         static void Both(GameObject a, GameObject b, string message, Func<GameObject, object> about)
         {
-            foreach (var c in a.components.ToArray()) Send(c, message, about(b));
-            foreach (var c in b.components.ToArray()) Send(c, message, about(a));
+            var toA = about(b);
+            var toB = about(a);
+            foreach (var c in a.components.ToArray()) Send(c, message, toA);
+            foreach (var c in b.components.ToArray()) Send(c, message, toB);
         }
 
         // Calls a script's message method by name, private or public, unless it was destroyed.
         internal static void Send(Component to, string message, params object[] args)
         {
-            var method = to.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (to is MonoBehaviour && to != null && method != null)
+            if (to is MonoBehaviour && to != null)
             {
-                method.Invoke(to, args);
+                to.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(to, args);
             }
         }
     }
