@@ -49,7 +49,6 @@ public class AdjustedTerminalBehaviour : MonoBehaviour
 
             // Spawn a new door from the prefab below the terminal
             Vector3 pos1;
-           pos1 = new Vector3();
             pos1 = transform.position + Vector3.down * 5;
             // The door spawns 5 units straight down from the terminal, unrotated.
             newDoor = Instantiate(doorRef, pos1 , Quaternion.identity);

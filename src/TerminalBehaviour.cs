@@ -46,7 +46,6 @@ public class TerminalBehaviour : MonoBehaviour
 
             // Spawn a new door from the prefab below and to the right of the terminal, rotated upright
             Vector3 pos1;
-            pos1 = new Vector3();
             // Offset is 3 units down and 2.5 right of the terminal.
             pos1 = transform.position + Vector3.down * 3 + Vector3.right * 2.5f;
             // 90 degrees around Z turns the door prefab to its upright orientation here.

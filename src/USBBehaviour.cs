@@ -46,7 +46,6 @@ public class USBBehaviour : MonoBehaviour
 
             // Spawn a new door from the prefab below the terminal
             Vector3 pos1;
-           pos1 = new Vector3();
             // The door appears 4 units straight down, unrotated.
             pos1 = transform.position + Vector3.down * 4;
             newDoor = Instantiate(doorRef, pos1 , Quaternion.identity);
