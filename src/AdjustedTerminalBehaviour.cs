@@ -48,10 +48,10 @@ public class AdjustedTerminalBehaviour : MonoBehaviour
         {
 
             // Spawn a new door from the prefab below the terminal
-            Vector3 pos1;
-            pos1 = transform.position + Vector3.down * 5;
+            Vector3 doorPosition;
+            doorPosition = transform.position + Vector3.down * 5;
             // The door spawns 5 units straight down from the terminal, unrotated.
-            newDoor = Instantiate(doorRef, pos1 , Quaternion.identity);
+            newDoor = Instantiate(doorRef, doorPosition , Quaternion.identity);
            AudioSource.PlayClipAtPoint(terminalUsed, Camera.main.transform.position);
 
             canClose = false;

@@ -45,11 +45,11 @@ public class TerminalBehaviour : MonoBehaviour
         {
 
             // Spawn a new door from the prefab below and to the right of the terminal, rotated upright
-            Vector3 pos1;
+            Vector3 doorPosition;
             // Offset is 3 units down and 2.5 right of the terminal.
-            pos1 = transform.position + Vector3.down * 3 + Vector3.right * 2.5f;
+            doorPosition = transform.position + Vector3.down * 3 + Vector3.right * 2.5f;
             // 90 degrees around Z turns the door prefab to its upright orientation here.
-            newDoor = Instantiate(doorRef, pos1, Quaternion.Euler(0f,0f,90f));
+            newDoor = Instantiate(doorRef, doorPosition, Quaternion.Euler(0f,0f,90f));
             AudioSource.PlayClipAtPoint(terminalUsed, Camera.main.transform.position);
 
             canClose = false;

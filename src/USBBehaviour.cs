@@ -45,10 +45,10 @@ public class USBBehaviour : MonoBehaviour
         {
 
             // Spawn a new door from the prefab below the terminal
-            Vector3 pos1;
+            Vector3 doorPosition;
             // The door appears 4 units straight down, unrotated.
-            pos1 = transform.position + Vector3.down * 4;
-            newDoor = Instantiate(doorRef, pos1 , Quaternion.identity);
+            doorPosition = transform.position + Vector3.down * 4;
+            newDoor = Instantiate(doorRef, doorPosition , Quaternion.identity);
            AudioSource.PlayClipAtPoint(terminalUsed, Camera.main.transform.position);
 
             canClose = false;
